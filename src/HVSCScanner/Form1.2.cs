@@ -15,8 +15,8 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using Microsoft.Win32;
 using ADOX;
-using HSVC_Manager;
-using HSVC_Manager.Classes;
+using HVSC_Manager;
+using HVSC_Manager.Classes;
 using Microsoft.CSharp;
 using System.CodeDom.Compiler;
 using System.CodeDom;
@@ -807,6 +807,7 @@ namespace HVSCScanner
                         txt_deftime.Text = _DEFTIME.ToString();
                         SettingsHandler.PLAYDEFLENGTH = "true";
                         SettingsHandler.DEFTIME = _DEFTIME.ToString();
+                        SettingsHandler.Save();
                     }
                     catch (Exception)
                     {
@@ -864,6 +865,7 @@ namespace HVSCScanner
             else
             {
                 txt_deftime.Enabled = false;
+                PLAYDEFTIME = false;
             }
         }
 
@@ -948,10 +950,10 @@ namespace HVSCScanner
         {
             progressBar1.Value = 0;
 
-            DataTable table = new DataTable();
+            DataTable table = objDBTable = new DataTable();
 
-            thisScanStatus.current = 0;
-            thisScanStatus.max = 1000000000;
+            theScanStatus.fileCounter = 0;
+            theScanStatus.maxFileCount = 1000000000;
 
 
             BackgroundWorker backgroundWorker_HVSCSCAN = new BackgroundWorker()
@@ -978,8 +980,8 @@ namespace HVSCScanner
             backgroundWorker_HVSCSCAN.ProgressChanged += (obj, ev) =>
             {
                 progressBar1.Value = ev.ProgressPercentage;
-                lbl_playtime.Text = ConvertToFileSize(thisScanStatus.current, 1024) + " / " + strConvertedSize;
-                lbl_files.Text = intTotalScannedFiles.ToString () + " tunes scanned for information...";
+                lbl_playtime.Text = ConvertToFileSize(theScanStatus.fileCounter, 1024) + " / " + strConvertedSize;
+                lbl_Scanstatus.Text = intTotalScannedFiles.ToString () + " tunes scanned for information...";
                 lbl_info.Text = strCurrentPathScanningForInformation;
             };
 
@@ -1008,6 +1010,7 @@ namespace HVSCScanner
 
                 foreach (string dir1 in subfolders1)
                 {
+                    if (bolStopAction) break;
                     strGroupfolder = "This group folder contains INVALID sids";
                     strGroupFolderInfo = "NO INFO AVAILABLE";
                     strCurrentFolder = dir1.ToString();
@@ -1099,10 +1102,12 @@ namespace HVSCScanner
                 }
 
                 Thread.Sleep(500);
+                // The rest binds the result, so it runs on the window's thread.
+                Invoke((MethodInvoker)delegate {
                 // A copy, so later changes to objDBTable do not reach objBACKUP. The composer
                 // filter and the final grid binding read this copy.
                 objBACKUP = (DataTable)objDBTable.Copy();
-                panel_addsongs.Visible = false;
+                panel_scanstatus.Visible = false;
 
                 _s.Name = "Are you sure you want to delete all tunes from the DB?";
                 _s.Reason = "Name";
@@ -1119,7 +1124,7 @@ namespace HVSCScanner
 
 
                 intNumberCurrentFilenames = dataGridView1.Rows.Count;
-                lbl_files.Text = intNumberCurrentFilenames.ToString() + " Filenames";
+                lbl_Scanstatus.Text = intNumberCurrentFilenames.ToString() + " Filenames";
 
                 FileSizeInfo FSizeInfo = new FileSizeInfo(LastFileScanned);
 
@@ -1171,9 +1176,10 @@ namespace HVSCScanner
                 lbl_status.Text = "";
                 btn_play.Enabled = true;
                 tabControl1.Enabled = true;
-                tabpage_options.Enabled = true;
-                groupBox_siddump.Enabled = true;
+                optionspanel.Enabled = true;
+                panel_siddump.Enabled = true;
                 panel_nodata.Visible = false;
+                });
             };
 
             backgroundWorker_HVSCSCAN.RunWorkerCompleted += (obj, ev) => { };
@@ -1187,8 +1193,9 @@ namespace HVSCScanner
             StopAllPlaying();
 
             DataTable objTMP = objBACKUP;
-            thisScanStatus.current = 0;
-            thisScanStatus.max = 1000000000;
+            ArrayList arrSIDIDFolders = EnumerateHVSCFolders();
+            theScanStatus.fileCounter = 0;
+            theScanStatus.maxFileCount = 1000000000;
 
             BackgroundWorker backgroundWorker_SIDIDSCAN = new BackgroundWorker()
             {
@@ -1198,13 +1205,13 @@ namespace HVSCScanner
 
             backgroundWorker_SIDIDSCAN.ProgressChanged += (obj, ev) =>
             {
-                progressBar_hvsc.Value = ev.ProgressPercentage;
-                lbl_scanstatus.Text = intSIDIDsongcount.ToString () + " SIDID signatures scanned...";
+                progressBar1.Value = ev.ProgressPercentage;
+                lbl_Scanstatus.Text = intSIDIDsongcount.ToString () + " SIDID signatures scanned...";
             };
 
             backgroundWorker_SIDIDSCAN.DoWork += (obj, ev) =>
             {
-                lbl_scanstatus.Text = "Scanning all available SIDIDs...";
+                lbl_Scanstatus.Text = "Scanning all available SIDIDs...";
 
                 string strPath;
                 string strName;
@@ -1213,6 +1220,11 @@ namespace HVSCScanner
                 string strCurrentFile = string.Empty;
 
                 dataGridView1.Columns[7].Visible = true;
+
+                // The SIDID tool identifies the players folder by folder; ParseSIDID fills objSIDID.
+                objSIDID.Clear();
+                foreach (string strSIDIDFolder in arrSIDIDFolders)
+                    ParseSIDID(strSIDIDFolder, GetSIDIDOutput(strSIDIDFolder));
 
                 for (int i = 0; i < objSIDID.Rows.Count ; i++)
                 {
@@ -1227,11 +1239,11 @@ namespace HVSCScanner
                         if (row.ItemArray[0].ToString().Contains(strName))
                         {
                             
-                            // The signature's path is the matched row's RelPath folder joined with
-                            // column 1 of the SIDID row, which ParseSIDID stores as "folder\file".
+                            // The signature's path is column 1 of the SIDID row, which ParseSIDID
+                            // stores as "folder\file" relative to C64Music, like RelPath.
                             strPath = thisDatabaseHandling.RemoveFilename(row.ItemArray[9].ToString());
                             strCurrentFile = row.ItemArray[9].ToString();
-                            strRelPath = strPath + "\\" + objSIDID.Rows[i].ItemArray[1].ToString(); ; 
+                            strRelPath = objSIDID.Rows[i].ItemArray[1].ToString();
                             
                             objQuery = querymachine.UpateSIDID(objSIDID.Rows[i].ItemArray[0].ToString (), strRelPath);
                             querymachine.ExecQuery();
@@ -1240,7 +1252,7 @@ namespace HVSCScanner
                     }
 
                     intSIDIDsongcount++;
-                    backgroundWorker_SIDIDSCAN.ReportProgress(i);
+                    backgroundWorker_SIDIDSCAN.ReportProgress(i * 100 / objSIDID.Rows.Count);
 
                 }
 

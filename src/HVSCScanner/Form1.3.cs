@@ -15,39 +15,6 @@ namespace HVSCScanner
 {
     public partial class Form1 : Form
     {
-        private int intTimesPlayed = 0;
-        private string strCurrentRelPathPlaying = "";
-        private bool bolSecondViewActive = false;
-        private bool bolSearchViewActive = false;
-        private bool bolPlayerPaused = false;
-        private bool bolTimerActive = false;
-        /// <summary>
-        /// 0 means no player process is being tracked.
-        /// </summary>
-        private int intSidPlayProcessID = 0;
-        private int iScroll = 0;
-        private int intPlayingsince = 0;
-        private int intCurrentTuneInDataGridView = 0;
-        private Button btn_play;
-        private System.Windows.Forms.ComboBox ddl_composers;
-        private System.Windows.Forms.Label lbl_status;
-        private PictureBox picBack;
-        private System.Windows.Forms.Label lbl_playtime;
-        private System.Windows.Forms.Button btn_pause;
-        private System.Windows.Forms.Label lbl_info;
-        private DataGridView dataGridView1;
-        private DataGridView dataGridView2;
-        private TrackBar trackBar2;
-        private System.Windows.Forms.Label lbl_subtune;
-        private System.Windows.Forms.Label lbl_miscinfo;
-        private TabControl tabControl1;
-        private System.Windows.Forms.Label lbl_Scanstatus;
-
-        /// <summary>
-        /// Polled by the STIL and song-length loaders; once set, they stop at the next check.
-        /// </summary>
-        private bool bolStopAction = false;
-        private System.Timers.Timer timerPlaySong;
 
         /// <summary>
         /// returns output of sidid
@@ -537,10 +504,10 @@ namespace HVSCScanner
                 // thread.
                 if (dataGridView1.InvokeRequired)
                 {
-                    dataGridView1.Invoke((MethodInvoker)(() => dataGridView1.DataSource = dt));
+                    dataGridView1.Invoke((MethodInvoker)(() => dataGridView1.DataSource = objBACKUP = dt));
                 }
                 else
-                    dataGridView1.DataSource = dt;
+                    dataGridView1.DataSource = objBACKUP = dt;
                 dataGridView1.Sort(dataGridView1.Columns["CreateDate"], ListSortDirection.Descending);
             };
 
@@ -652,7 +619,7 @@ namespace HVSCScanner
 
                     dataGridView1.Invoke((MethodInvoker)delegate
                     {
-                        dataGridView1.DataSource = dTable;
+                        dataGridView1.DataSource = objBACKUP = dTable;
                         ColorDataGridRows(dataGridView1);
                         FillComposersDDL();
                     });
@@ -683,7 +650,7 @@ namespace HVSCScanner
                 dataGridView1.Invoke((MethodInvoker)delegate
                 {
 
-                    dataGridView1.DataSource = dTable;
+                    dataGridView1.DataSource = objBACKUP = dTable;
                     ColorDataGridRows(dataGridView1);
                     FillComposersDDL();
                 });
@@ -695,7 +662,9 @@ namespace HVSCScanner
                 lbl_info.Text = "";
             };
 
-            backgroundWorker_LOADPLAYLIST.RunWorkerAsync();
+            // At start the window has no handle yet for the worker's Invoke: start it on Load.
+            if (IsHandleCreated) backgroundWorker_LOADPLAYLIST.RunWorkerAsync();
+            else Load += (sender, e) => backgroundWorker_LOADPLAYLIST.RunWorkerAsync();
         }
 
         private void SaveDataGridSettings()
@@ -1179,6 +1148,8 @@ namespace HVSCScanner
 
                 string strComposer = "";
                 ddl_composers.Visible = true;
+                // A scan binds the composer table; items can only be added once it is unbound.
+                if (ddl_composers.DataSource != null) ddl_composers.DataSource = null;
                 for (int i = 0; i < dataTable1.Rows.Count; i++)
                 {
                     string strSingleComposer = dataTable1.Rows[i].Field<string>("Author");

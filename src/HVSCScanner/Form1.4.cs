@@ -13,9 +13,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 
 using System.Drawing.Design;
-using System.ServiceProcess;
 using ADOX;
-using AALib;
 using Microsoft.Win32;
 using System.Data.OleDb;
 using System.Media;

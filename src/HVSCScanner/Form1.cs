@@ -14,8 +14,7 @@ using System.Windows.Forms;
 using BlueActivity.Controls;
 using CoreAudioApi;
 using Ernzo.WinForms.Controls;
-using HSVC;
-using HSVC_Manager.Properties;
+using HVSC_Manager.Properties;
 using Microsoft.Win32;
 using Onyeyiri;
 using randz.CustomControls;
@@ -201,7 +200,7 @@ namespace HVSCScanner
             {
                 chkbox_manualplaytime.Checked = value;
                 _PLAYDEFTIME = value;
-                SettingsHandler.PLAYSONGLENGTH = value.ToString();
+                SettingsHandler.PLAYDEFLENGTH = value.ToString();
                 SettingsHandler.Save();
             }
         }
@@ -236,7 +235,7 @@ namespace HVSCScanner
             {
                 txt_deftime.Text = value.ToString();
                 _DEFTIME = value;
-                SettingsHandler.PLAYDEFLENGTH = value.ToString();
+                SettingsHandler.DEFTIME = value.ToString();
                 SettingsHandler.Save();
             }
         }
@@ -384,6 +383,22 @@ namespace HVSCScanner
             public int startTune;
             public int defaultSubtune;
             public string defaultDuration;
+            public string path;
+            public string songname;
+            public string releaseyear;
+            public string sidid;
+            public string stil;
+            public string copyright;
+            public string filename;
+            public string runtime;
+        }
+
+        public struct RECT
+        {
+            public int Left;
+            public int Top;
+            public int Right;
+            public int Bottom;
         }
 
         public struct ScanStatus
@@ -607,6 +622,9 @@ namespace HVSCScanner
         private Button button4;
         private Timer timer4;
         private PeakMeterCtrl peakMeterCtrl1;
+        private Panel panel_nodata;
+        private Label lbl_menu_filter;
+        private Label sidid_label;
         #endregion
 
         public Form1()
@@ -742,9 +760,8 @@ namespace HVSCScanner
         private void CountDataItems(object sender, EventArgs e)
         {
             // This uses whatever the grid is bound to now, without rebinding objBACKUP, so the
-            // count is taken within that source. The cast requires the DataSource to be a
-            // DataTable.
-            DataTable dt1 = (DataTable)dataGridView1.DataSource;
+            // count is taken within that source, a table or a filtered view.
+            DataTable dt1 = (dataGridView1.DataSource as DataTable) ?? ((DataView)dataGridView1.DataSource).ToTable();
             DataView dv = new DataView(dt1);
             dv.RowFilter = dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like '%" + EscapeRowFilterValue(dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString(), true) + "%'";
             MessageBox.Show("Found " + dv.Count + " Items like " + dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like " + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString());
