@@ -892,6 +892,9 @@ namespace HVSCScanner
         }
         private void UpdateDatagridCurrentTune()
         {
+            // Brings the grid to the tune now current: its row becomes the current, selected row.
+            if (intCurrentTuneInDataGridView >= 0 && intCurrentTuneInDataGridView < dataGridView1.Rows.Count)
+                dataGridView1.CurrentCell = dataGridView1.Rows[intCurrentTuneInDataGridView].Cells[0];
         }
 
         private void ImportSidToolPlaylist(string strFilename)
