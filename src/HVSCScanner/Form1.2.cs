@@ -362,7 +362,7 @@ namespace HVSCScanner
             chosen.Add("TEXTLINE");
             chosen.Add("TEXTLINE_FX");
 
-            intHelperCounter++;
+            intHelperCounter = chosen.IndexOf(strPanelState) + 1;
             // Cycles SCROLLER, TEXTLINE, TEXTLINE_FX and back to SCROLLER; the counter wraps after
             // index 2.
             if (intHelperCounter > chosen.Count - 1) intHelperCounter = 0;
@@ -789,7 +789,7 @@ namespace HVSCScanner
                     {
                         intTimeinSeconds = TimeSpan.Parse(txt_deftime.Text).TotalSeconds;
                         intTimeinSeconds = Convert.ToInt32(intTimeinSeconds);
-
+                        txt_deftime.Text = intTimeinSeconds.ToString();
                     }
                     catch (Exception)
                     {
@@ -798,7 +798,6 @@ namespace HVSCScanner
                     }
                 }
 
-                else
                 {
                     try
                     {
@@ -932,6 +931,7 @@ namespace HVSCScanner
             {
                 SettingsHandler.HARDRESTART = "false";
             }
+            SettingsHandler.Save();
         }
 
         private void _animTimer_Tick_1(object sender, EventArgs e)

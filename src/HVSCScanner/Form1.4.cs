@@ -316,9 +316,9 @@ namespace HVSCScanner
             //set hardrestart
             try
             {
-                // This test is case-sensitive against ToString(), unlike the ToLower() checks used
-                // for the other flags.
-                if (SettingsHandler.HARDRESTART.ToString().Equals("true")) HARDRESTART = true;
+                // The setter stores "True", the check box "true": compared without case, as the
+                // other flags are.
+                if (SettingsHandler.HARDRESTART.ToLower().Equals("true")) HARDRESTART = true;
                 else HARDRESTART = false;
             }
             catch (Exception)
@@ -737,16 +737,18 @@ namespace HVSCScanner
         {
             foreach (DataGridViewRow dgr in dataGridView1.SelectedRows)
             {
-                // Each row's Index is read at removal time, so earlier removals do not shift the
-                // rows still to be removed.
-                dataGridView1.Rows.RemoveAt(dgr.Index);
+                // The bound row leaves its table, so the list itself loses the tune (Mono's RemoveAt
+                // takes out the grid row only).
+                DataRow tune = ((DataRowView)dgr.DataBoundItem).Row;
+                tune.Table.Rows.Remove(tune);
             }
         }
         private void RemoveItemFromSecondaryPlaylist(object sender, EventArgs e)
         {
             foreach (DataGridViewRow dgr in dataGridView2.SelectedRows)
             {
-                dataGridView2.Rows.RemoveAt(dgr.Index);
+                DataRow tune = ((DataRowView)dgr.DataBoundItem).Row;
+                tune.Table.Rows.Remove(tune);
             }
         }
         private void ResetVolume()

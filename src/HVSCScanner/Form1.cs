@@ -745,15 +745,17 @@ namespace HVSCScanner
         }
         private void FilterDataGrid(object sender, EventArgs e)
         {
+            // The current cell's value is matched as a substring with its wildcards neutralised,
+            // while the header text is used as the column name. This needs a current cell: with
+            // none, CurrentCell is null and the line throws. It is read before rebinding, which
+            // moves the current cell.
+            string strFilter = dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like '%" + EscapeRowFilterValue(dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString(), true) + "%'";
             // Rebinding objBACKUP first means the filter is always built against the full table,
             // never narrowed from a previous filter or search.
             dataGridView1.DataSource = objBACKUP;
             DataTable dt1 = (DataTable)dataGridView1.DataSource;
             DataView dv = new DataView(dt1);
-            // The current cell's value is matched as a substring with its wildcards neutralised,
-            // while the header text is used as the column name. This needs a current cell: with
-            // none, CurrentCell is null and the line throws.
-            dv.RowFilter = dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like '%" + EscapeRowFilterValue(dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString(), true) + "%'";
+            dv.RowFilter = strFilter;
             dataGridView1.DataSource = dv;
             bolSearchViewActive = true;
         }
