@@ -174,6 +174,7 @@ namespace HVSCScanner
                     strFile = strFile.Replace(@"/", @"\");
 
                     //split into array
+                    arrSTIL.Clear();
                     arrSTIL.AddRange(Regex.Split(strFile, "<newline>"));
                     dTable.Columns.Add("STIL", typeof(string));
                     dTable.Columns.Add("RelPath", typeof(string));

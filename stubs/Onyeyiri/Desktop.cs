@@ -25,13 +25,15 @@ namespace Onyeyiri
         }
 
         // Starts path with args (Windows '\' separators turned into '/', the
-        // host's separator) and returns the started process. Throws as
+        // host's separator), with no keyboard input, and returns the started process. Throws as
         // Process.Start throws, e.g. when path does not exist.
         public static Process CreateProcess(string path, string args, string desktopName)
         {
             ProcessStartInfo info = new ProcessStartInfo(path, (args ?? string.Empty).Replace('\\', '/'));
             info.UseShellExecute = false;
             info.CreateNoWindow = true;
+            // No keyboard reaches a hidden desktop: the player gets an empty input of its own.
+            info.RedirectStandardInput = true;
             return Process.Start(info);
         }
     }

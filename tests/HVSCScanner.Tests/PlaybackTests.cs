@@ -13,10 +13,13 @@ namespace HVSCScanner.Tests
             return Ui.Run(() => Ui.Field<int>(form, "intSidPlayProcessID"));
         }
 
-        /// <summary>The command line of the running player process.</summary>
+        /// <summary>The command line of the running player process, once it has started the player.</summary>
         private static string PlayerArgs(int pid)
         {
-            return File.ReadAllText("/proc/" + pid + "/cmdline").Replace('\0', ' ');
+            string args = "";
+            for (int i = 0; i < 100 && !args.StartsWith("/usr/bin/sidplayfp"); i++, System.Threading.Thread.Sleep(50))
+                args = File.ReadAllText("/proc/" + pid + "/cmdline").Replace('\0', ' ');
+            return args;
         }
 
         private static string RelPath(Form1 form, int row)
@@ -46,7 +49,7 @@ namespace HVSCScanner.Tests
 
                 Ui.Run(() => Ui.Click(form, "btn_stop_Click"));
                 Assert.Equal(0, Pid(form));
-                Assert.True(Ui.WaitFor(() => !Directory.Exists("/proc/" + pid) || File.ReadAllText("/proc/" + pid + "/stat").Contains(" Z ")));
+                Assert.True(Ui.WaitFor(() => { try { return File.ReadAllText("/proc/" + pid + "/stat").Contains(" Z "); } catch (IOException) { return true; } }));
             }
             finally { TestData.Close(form); }
         }
