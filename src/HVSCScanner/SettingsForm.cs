@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -83,42 +84,27 @@ namespace HVSCScanner
         #endregion
 
         #region Snapshot
-        // Values the properties had when the dialog was shown; put back on Cancel.
-        private bool _haveSnapshot;
-        private string _origHVSCBasePath, _origSIDPLAYPath, _origSIDPLAYDOSPath, _origSIDDUMPPath, _origSIDIDPath, _origAUTOLOADPLAYLISTPATH;
-        private bool _origSCANSTIL, _origSCANSNGLength, _origSCANSIDID, _origSHOWRASTERBARS, _origAUTOLOADPLAYLIST;
+        // What the text boxes and check boxes held when the dialog was shown; put back on Cancel.
+        private readonly Dictionary<Control, object> shownValues = new Dictionary<Control, object>();
 
         private void TakeSnapshot()
         {
-            _origHVSCBasePath = HVSCBasePath;
-            _origSIDPLAYPath = SIDPLAYPath;
-            _origSIDPLAYDOSPath = SIDPLAYDOSPath;
-            _origSIDDUMPPath = SIDDUMPPath;
-            _origSIDIDPath = SIDIDPath;
-            _origAUTOLOADPLAYLISTPATH = AUTOLOADPLAYLISTPATH;
-            _origSCANSTIL = SCANSTIL;
-            _origSCANSNGLength = SCANSNGLength;
-            _origSCANSIDID = SCANSIDID;
-            _origSHOWRASTERBARS = SHOWRASTERBARS;
-            _origAUTOLOADPLAYLIST = AUTOLOADPLAYLIST;
-            _haveSnapshot = true;
+            shownValues.Clear();
+            foreach (Control c in Controls)
+            {
+                if (c is TextBox) shownValues[c] = c.Text;
+                else if (c is CheckBox) shownValues[c] = ((CheckBox)c).Checked;
+            }
         }
 
         private void RestoreSnapshot()
         {
-            if (!_haveSnapshot) return;
-            HVSCBasePath = _origHVSCBasePath;
-            SIDPLAYPath = _origSIDPLAYPath;
-            SIDPLAYDOSPath = _origSIDPLAYDOSPath;
-            SIDDUMPPath = _origSIDDUMPPath;
-            SIDIDPath = _origSIDIDPath;
-            AUTOLOADPLAYLISTPATH = _origAUTOLOADPLAYLISTPATH;
-            SCANSTIL = _origSCANSTIL;
-            SCANSNGLength = _origSCANSNGLength;
-            SCANSIDID = _origSCANSIDID;
-            SHOWRASTERBARS = _origSHOWRASTERBARS;
-            AUTOLOADPLAYLIST = _origAUTOLOADPLAYLIST;
-            _haveSnapshot = false;
+            foreach (KeyValuePair<Control, object> shown in shownValues)
+            {
+                if (shown.Key is CheckBox) ((CheckBox)shown.Key).Checked = (bool)shown.Value;
+                else shown.Key.Text = (string)shown.Value;
+            }
+            shownValues.Clear();
         }
         #endregion
 
@@ -143,7 +129,7 @@ namespace HVSCScanner
         private void btn_ok_Click(object sender, EventArgs e)
         {
             SaveSettings();
-            _haveSnapshot = false;
+            shownValues.Clear();
         }
 
         private void btn_cancel_Click(object sender, EventArgs e)

@@ -11,10 +11,6 @@ namespace BlueActivity.Controls
         private Color _color = Color.Black;
         private int _alpha = 255;
 
-        public ColorWithAlpha()
-        {
-        }
-
         public ColorWithAlpha(IContainer container)
         {
             if (container != null)
@@ -33,11 +29,6 @@ namespace BlueActivity.Controls
         {
             get { return _alpha; }
             set { _alpha = value < 0 ? 0 : (value > 255 ? 255 : value); }
-        }
-
-        public Color ToColor()
-        {
-            return Color.FromArgb(_alpha, _color);
         }
     }
 }

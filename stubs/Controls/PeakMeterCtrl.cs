@@ -13,10 +13,6 @@ namespace Ernzo.WinForms.Controls
         private int[] _values = new int[0];
         private int _bandsCount = 8;
         private int _ledCount = 15;
-        private bool _showGrid = true;
-        private Color _colorNormal = Color.LimeGreen;
-        private Color _colorMedium = Color.Yellow;
-        private Color _colorHigh = Color.Red;
 
         public PeakMeterCtrl()
         {
@@ -39,32 +35,6 @@ namespace Ernzo.WinForms.Controls
         {
             get { return _ledCount; }
             set { _ledCount = Math.Max(1, value); Invalidate(); }
-        }
-
-        /// <summary>Draws the unlit LED segments dimmed.</summary>
-        [DefaultValue(true)]
-        public bool ShowGrid
-        {
-            get { return _showGrid; }
-            set { _showGrid = value; Invalidate(); }
-        }
-
-        public Color ColorNormal
-        {
-            get { return _colorNormal; }
-            set { _colorNormal = value; Invalidate(); }
-        }
-
-        public Color ColorMedium
-        {
-            get { return _colorMedium; }
-            set { _colorMedium = value; Invalidate(); }
-        }
-
-        public Color ColorHigh
-        {
-            get { return _colorHigh; }
-            set { _colorHigh = value; Invalidate(); }
         }
 
         /// <summary>
@@ -117,14 +87,15 @@ namespace Ernzo.WinForms.Controls
                     float y = Height - (l + 1) * ledHeight;
                     float h = Math.Max(1f, ledHeight - gap);
                     double level = (l + 1) * 100.0 / _ledCount;
-                    Color c = level > 85 ? _colorHigh : (level > 60 ? _colorMedium : _colorNormal);
+                    Color c = level > 85 ? Color.Red : (level > 60 ? Color.Yellow : Color.LimeGreen);
 
+                    // Unlit LEDs are drawn dimmed.
                     if (l < lit)
                     {
                         using (SolidBrush brush = new SolidBrush(c))
                             g.FillRectangle(brush, x, y, w, h);
                     }
-                    else if (_showGrid)
+                    else
                     {
                         using (SolidBrush brush = new SolidBrush(Color.FromArgb(45, c)))
                             g.FillRectangle(brush, x, y, w, h);

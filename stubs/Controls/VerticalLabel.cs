@@ -3,7 +3,6 @@
 // reading from bottom to top, centred, in ForeColor and Font. Clicks raise the normal
 // Click / MouseClick events of Control.
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -11,8 +10,6 @@ namespace randz.CustomControls
 {
     public class VerticalLabel : Control
     {
-        private bool _topToBottom;
-
         public VerticalLabel()
         {
             SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
@@ -20,23 +17,6 @@ namespace randz.CustomControls
                      ControlStyles.SupportsTransparentBackColor |
                      ControlStyles.StandardClick | ControlStyles.StandardDoubleClick, true);
             SetStyle(ControlStyles.Selectable, false);
-        }
-
-        /// <summary>false (default): text reads bottom to top; true: top to bottom.</summary>
-        [DefaultValue(false)]
-        public bool TopToBottom
-        {
-            get { return _topToBottom; }
-            set { _topToBottom = value; Invalidate(); }
-        }
-
-        [Browsable(true)]
-        [EditorBrowsable(EditorBrowsableState.Always)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
-        public override string Text
-        {
-            get { return base.Text; }
-            set { base.Text = value; Invalidate(); }
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -71,7 +51,7 @@ namespace randz.CustomControls
             System.Drawing.Drawing2D.GraphicsState state = g.Save();
             // Rotate around the centre of the control, then draw the text centred there.
             g.TranslateTransform(Width / 2f, Height / 2f);
-            g.RotateTransform(_topToBottom ? 90f : -90f);
+            g.RotateTransform(-90f);
             using (SolidBrush brush = new SolidBrush(Enabled ? ForeColor : SystemColors.GrayText))
             {
                 g.DrawString(text, Font, brush, -size.Width / 2f, -size.Height / 2f);

@@ -70,7 +70,7 @@ namespace System.Data.OleDb
         private static readonly Regex CreateRx = new Regex(@"^CREATE\s+TABLE\s+\[?(?<table>\w+)\]?\s*\((?<cols>.*)\)$", Opts);
         private static readonly Regex ColumnRx = new Regex(@"^\[?(?<name>\w+)\]?\s+(?<type>\w+)(\s*\(\s*(?<len>\d+)[^)]*\))?", Opts);
         private static readonly Regex InsertRx = new Regex(@"^INSERT\s+INTO\s+\[?(?<table>\w+)\]?\s*(\((?<cols>[^)]*)\))?\s*VALUES\s*\((?<vals>.*)\)$", Opts);
-        private static readonly Regex SelectRx = new Regex(@"^SELECT\s+(?<cols>.+?)\s+FROM\s+\[?(?<table>\w+)\]?(\s+WHERE\s+(?<where>.+))?$", Opts);
+        private static readonly Regex SelectRx = new Regex(@"^SELECT\s+\*\s+FROM\s+\[?(?<table>\w+)\]?(\s+WHERE\s+(?<where>.+))?$", Opts);
         private static readonly Regex CaseFnRx = new Regex(@"\G[LU]case\s*\(", RegexOptions.IgnoreCase);
 
         public OleDbCommand()
@@ -99,8 +99,6 @@ namespace System.Data.OleDb
             if (m.Success) { CreateTable(m); return 0; }
             m = InsertRx.Match(sql);
             if (m.Success) { Insert(m); return 1; }
-            m = SelectRx.Match(sql);
-            if (m.Success) { Select(m); return -1; }
             throw new NotSupportedException("Statement not supported by the Jet stand-in: " + CommandText);
         }
 
@@ -108,10 +106,7 @@ namespace System.Data.OleDb
         {
             Match m = SelectRx.Match(Statement());
             if (!m.Success)
-            {
-                ExecuteNonQuery();
-                return new DataTableReader(new DataTable());
-            }
+                throw new NotSupportedException("Query not supported by the Jet stand-in: " + CommandText);
             return new DataTableReader(Select(m));
         }
 
@@ -186,39 +181,26 @@ namespace System.Data.OleDb
 
         private object ValueOf(string token, ref int p)
         {
-            if (token == "?")
-            {
-                if (p >= Parameters.Count)
-                    throw new InvalidOperationException("No value given for one or more required parameters.");
-                return Parameters[p++].Value ?? DBNull.Value;
-            }
-            if (token.Length >= 2 && (token[0] == '\'' || token[0] == '"') && token[token.Length - 1] == token[0])
-                return token.Substring(1, token.Length - 2).Replace(new string(token[0], 2), new string(token[0], 1));
-            if (string.Equals(token, "NULL", StringComparison.OrdinalIgnoreCase))
-                return DBNull.Value;
-            return token;
+            if (token != "?")
+                throw new NotSupportedException("Only ? parameters are supported as values: " + token);
+            if (p >= Parameters.Count)
+                throw new InvalidOperationException("No value given for one or more required parameters.");
+            return Parameters[p++].Value ?? DBNull.Value;
         }
 
         private DataTable Select(Match m)
         {
             DataTable table = Table(m.Groups["table"].Value);
             string filter = m.Groups["where"].Success ? ToRowFilter(m.Groups["where"].Value) : "";
-            var view = new DataView(table, filter, "", DataViewRowState.CurrentRows);
-            string cols = m.Groups["cols"].Value.Trim();
-            if (cols == "*")
-                return view.ToTable(table.TableName);
-            var names = new List<string>();
-            foreach (string n in SplitTopLevel(cols))
-                names.Add(n.Trim().Trim('[', ']'));
-            return view.ToTable(table.TableName, false, names.ToArray());
+            return new DataView(table, filter, "", DataViewRowState.CurrentRows).ToTable(table.TableName);
         }
 
         // Jet SQL condition -> DataView RowFilter: "x" -> 'x', Lcase(/Ucase( -> ( (the
-        // comparison is case-insensitive anyway), ? -> the parameter's value as a literal.
+        // comparison is case-insensitive anyway).
         private string ToRowFilter(string where)
         {
             var sb = new StringBuilder();
-            int p = 0, i = 0;
+            int i = 0;
             while (i < where.Length)
             {
                 char c = where[i];
@@ -239,20 +221,6 @@ namespace System.Data.OleDb
                         lit.Append(where[i++]);
                     }
                     sb.Append(Quote(lit.ToString()));
-                }
-                else if (c == '[')
-                {
-                    int end = where.IndexOf(']', i);
-                    if (end < 0) end = where.Length - 1;
-                    sb.Append(where, i, end - i + 1);
-                    i = end + 1;
-                }
-                else if (c == '?')
-                {
-                    if (p >= Parameters.Count)
-                        throw new InvalidOperationException("No value given for one or more required parameters.");
-                    sb.Append(Literal(Parameters[p++].Value));
-                    i++;
                 }
                 else
                 {
@@ -275,16 +243,6 @@ namespace System.Data.OleDb
         private static string Quote(string s)
         {
             return "'" + s.Replace("'", "''") + "'";
-        }
-
-        private static string Literal(object v)
-        {
-            if (v == null || v == DBNull.Value) return "NULL";
-            if (v is string) return Quote((string)v);
-            if (v is bool) return (bool)v ? "true" : "false";
-            if (v is DateTime) return "#" + ((DateTime)v).ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture) + "#";
-            if (v is IFormattable) return ((IFormattable)v).ToString(null, CultureInfo.InvariantCulture);
-            return Quote(v.ToString());
         }
 
         // Splits on commas that are outside parentheses and quotes.
