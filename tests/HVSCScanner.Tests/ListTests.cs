@@ -39,8 +39,7 @@ namespace HVSCScanner.Tests
 
         private static List<string> Files(Form1 form, string grid)
         {
-            return Ui.Run(() => TestData.Grid(form, grid).Rows.Cast<DataGridViewRow>()
-                .Select(r => r.Cells["Filename"].Value.ToString()).OrderBy(s => s).ToList());
+            return TestData.Column(form, "Filename", grid).OrderBy(s => s).ToList();
         }
 
         private static void SetRuntime(Form1 form, string relPath, string runtime)

@@ -81,12 +81,7 @@ namespace HVSCScanner.Tests
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
             try
             {
-                int row = Ui.Run(() =>
-                {
-                    foreach (DataGridViewRow r in TestData.Grid(form).Rows)
-                        if (r.Cells["Filename"].Value.ToString() == "Gamma.sid") return r.Index;
-                    return -1;
-                });
+                int row = Ui.Run(() => TestData.Row(TestData.Grid(form), "Gamma.sid").Index);
                 Ui.Run(() => Ui.Call(form, "dataGridView1_CellDoubleClick", form, new DataGridViewCellEventArgs(0, row)));
                 int pid = Pid(form);
                 Assert.NotEqual(0, pid);

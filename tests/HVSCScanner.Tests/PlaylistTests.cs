@@ -59,16 +59,6 @@ namespace HVSCScanner.Tests
             catch { TestData.Close(form); throw; }
         }
 
-        internal static string[] Column(Form1 form, string column, string grid = "dataGridView1")
-        {
-            return Ui.Run(() => TestData.Grid(form, grid).Rows.Cast<DataGridViewRow>()
-                .Select(r => r.Cells[column].Value.ToString()).ToArray());
-        }
-
-        internal static DataGridViewRow Row(DataGridView grid, string file)
-        {
-            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["Filename"].Value.ToString() == file);
-        }
 
         [Fact]
         public void AutoloadedCsvPlaylistFillsTheMainGrid()
@@ -76,7 +66,7 @@ namespace HVSCScanner.Tests
             Form1 form = OpenCsvAutoloaded(TestData.NewCollection());
             try
             {
-                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, Column(form, "Filename"));
+                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, TestData.Column(form, "Filename"));
                 Assert.Equal(@"GAMES\B\Beta.sid", TestData.Cell(form, "Beta.sid", "Relpath"));
                 Assert.Equal("1991", TestData.Cell(form, "Gamma.sid", "ReleaseYear"));
                 Assert.Equal("0:05", TestData.Cell(form, "Alpha.sid", "Runtime"));
@@ -93,7 +83,7 @@ namespace HVSCScanner.Tests
                 "Gamma.sid;;Hank;Gamma;1991;;;;;MUSICIANS\\H\\Gamma.sid;0:06\r\n", 2);
             try
             {
-                Assert.Equal(new[] { "Alpha.sid", "Gamma.sid" }, Column(form, "Filename").OrderBy(f => f));
+                Assert.Equal(new[] { "Alpha.sid", "Gamma.sid" }, TestData.Column(form, "Filename").OrderBy(f => f));
                 Assert.Equal("Hank", TestData.Cell(form, "Gamma.sid", "Author"));
                 Assert.Equal(@"DEMOS\A\Alpha.sid", TestData.Cell(form, "Alpha.sid", "Relpath"));
             }
@@ -107,7 +97,7 @@ namespace HVSCScanner.Tests
             Form1 form = OpenSidToolImported(c64);
             try
             {
-                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, Column(form, "Filename"));
+                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, TestData.Column(form, "Filename"));
                 Assert.Equal("Bob Builder (Game Co)", TestData.Cell(form, "Beta.sid", "Author"));
                 Assert.Equal("Beta Tune", TestData.Cell(form, "Beta.sid", "Songname"));
                 Assert.Equal("1989", TestData.Cell(form, "Beta.sid", "ReleaseYear"));
@@ -126,11 +116,11 @@ namespace HVSCScanner.Tests
             Form1 form = Import(c64, "sIDPLAYPlaylistToolStripMenuItem_Click", spl);
             try
             {
-                Assert.Equal(new[] { @"H\Gamma.sid" }, Column(form, "Filename"));
-                Assert.Equal("Hank Composer", Column(form, "Author")[0]);
-                Assert.Equal("Gamma Tune", Column(form, "Songname")[0]);
-                Assert.Equal("1991", Column(form, "ReleaseYear")[0]);
-                Assert.Equal(@"MUSICIANS\H\Gamma.sid", Column(form, "RelPath")[0]);
+                Assert.Equal(new[] { @"H\Gamma.sid" }, TestData.Column(form, "Filename"));
+                Assert.Equal("Hank Composer", TestData.Column(form, "Author")[0]);
+                Assert.Equal("Gamma Tune", TestData.Column(form, "Songname")[0]);
+                Assert.Equal("1991", TestData.Column(form, "ReleaseYear")[0]);
+                Assert.Equal(@"MUSICIANS\H\Gamma.sid", TestData.Column(form, "RelPath")[0]);
             }
             finally { TestData.Close(form); }
         }
@@ -148,7 +138,7 @@ namespace HVSCScanner.Tests
             Form1 form = Import(c64, "sidToolPlaylistToolStripMenuItem_Click", stl);
             try
             {
-                Assert.Equal(new[] { "Alpha.sid" }, Column(form, "Filename"));
+                Assert.Equal(new[] { "Alpha.sid" }, TestData.Column(form, "Filename"));
             }
             finally { TestData.Close(form); }
         }
@@ -160,21 +150,21 @@ namespace HVSCScanner.Tests
             try
             {
                 DataGridView main = TestData.Grid(form);
-                Ui.Run(() => { main.CurrentCell = Row(main, "Beta.sid").Cells["Filename"]; Ui.Click(form, "AddToSecondaryView"); });
-                Assert.Equal(new[] { "Beta.sid" }, Column(form, "Filename", "dataGridView2"));
+                Ui.Run(() => { main.CurrentCell = TestData.Row(main, "Beta.sid").Cells["Filename"]; Ui.Click(form, "AddToSecondaryView"); });
+                Assert.Equal(new[] { "Beta.sid" }, TestData.Column(form, "Filename", "dataGridView2"));
 
-                Ui.Run(() => { main.ClearSelection(); Row(main, "Alpha.sid").Selected = true; Row(main, "Gamma.sid").Selected = true; Ui.Click(form, "AddSelectionToSecondaryView"); });
-                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, Column(form, "Filename", "dataGridView2").OrderBy(s => s));
+                Ui.Run(() => { main.ClearSelection(); TestData.Row(main, "Alpha.sid").Selected = true; TestData.Row(main, "Gamma.sid").Selected = true; Ui.Click(form, "AddSelectionToSecondaryView"); });
+                Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, TestData.Column(form, "Filename", "dataGridView2").OrderBy(s => s));
 
                 Ui.Run(() => Ui.Click(form, "AddAllToSecondaryView"));
-                Assert.Equal(6, Column(form, "Filename", "dataGridView2").Length);
+                Assert.Equal(6, TestData.Column(form, "Filename", "dataGridView2").Length);
 
                 Ui.Run(() => Ui.Click(form, "ClearSecondaryPlaylist"));
                 Assert.Equal(0, Ui.Run(() => TestData.Grid(form, "dataGridView2").Rows.Count));
 
                 // After clearing, the list fills again.
                 Ui.Run(() => Ui.Click(form, "AddToSecondaryView"));
-                Assert.Single(Column(form, "Filename", "dataGridView2"));
+                Assert.Single(TestData.Column(form, "Filename", "dataGridView2"));
             }
             finally { TestData.Close(form); }
         }
@@ -189,11 +179,11 @@ namespace HVSCScanner.Tests
                 foreach (string name in new[] { "dataGridView2", "dataGridView1" })
                 {
                     DataGridView grid = TestData.Grid(form, name);
-                    string[] before = Column(form, "Filename", name);
+                    string[] before = TestData.Column(form, "Filename", name);
                     // The first row, so that dropping the last grid row instead would show.
                     Ui.Run(() => { grid.ClearSelection(); grid.Rows[0].Selected = true; });
                     Ui.Run(() => Ui.Click(form, name == "dataGridView1" ? "RemoveItemFromPrimaryPlaylist" : "RemoveItemFromSecondaryPlaylist"));
-                    Assert.Equal(before.Skip(1), Column(form, "Filename", name));
+                    Assert.Equal(before.Skip(1), TestData.Column(form, "Filename", name));
                 }
             }
             finally { TestData.Close(form); }

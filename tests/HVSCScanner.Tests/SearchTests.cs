@@ -26,7 +26,7 @@ namespace HVSCScanner.Tests
             Ui.Run(() =>
             {
                 DataGridView grid = TestData.Grid(form);
-                grid.CurrentCell = PlaylistTests.Row(grid, file).Cells[column];
+                grid.CurrentCell = TestData.Row(grid, file).Cells[column];
             });
         }
 
@@ -38,7 +38,7 @@ namespace HVSCScanner.Tests
 
         private static string[] Files(Form1 form)
         {
-            return PlaylistTests.Column(form, "Filename").OrderBy(f => f).ToArray();
+            return TestData.Column(form, "Filename").OrderBy(f => f).ToArray();
         }
 
         [Fact]
@@ -110,7 +110,7 @@ namespace HVSCScanner.Tests
             try
             {
                 // The tune in the full list's last row, so a cell of the first row would differ.
-                string last = PlaylistTests.Column(form, "Filename").Last();
+                string last = TestData.Column(form, "Filename").Last();
                 string author = TestData.Cell(form, last, "Author");
                 Assert.Equal("1 Items found", Search(form, "Author", author.Substring(0, 4)));
                 SelectCell(form, last, "Author");

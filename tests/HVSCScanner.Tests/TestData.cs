@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -110,12 +111,20 @@ namespace HVSCScanner.Tests
 
         public static string Cell(Form1 form, string file, string column)
         {
-            return Ui.Run(() =>
-            {
-                foreach (DataGridViewRow row in Grid(form).Rows)
-                    if (row.Cells["Filename"].Value.ToString() == file) return row.Cells[column].Value.ToString();
-                return null;
-            });
+            return Ui.Run(() => Row(Grid(form), file).Cells[column].Value.ToString());
+        }
+
+        /// <summary>The grid's row of that file.</summary>
+        public static DataGridViewRow Row(DataGridView grid, string file)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().First(r => r.Cells["Filename"].Value.ToString() == file);
+        }
+
+        /// <summary>A column's values, in the grid's order.</summary>
+        public static string[] Column(Form1 form, string column, string grid = "dataGridView1")
+        {
+            return Ui.Run(() => Grid(form, grid).Rows.Cast<DataGridViewRow>()
+                .Select(r => r.Cells[column].Value.ToString()).ToArray());
         }
 
         private static string FindRepo()
