@@ -56,7 +56,7 @@ namespace CoreAudioApi
                 level = v;
                 AudioEndpointVolumeNotificationDelegate handler = OnVolumeNotification;
                 if (handler != null)
-                    handler(new AudioVolumeNotificationData(level, false));
+                    handler(new AudioVolumeNotificationData(level));
             }
         }
     }
@@ -64,22 +64,15 @@ namespace CoreAudioApi
     public class AudioVolumeNotificationData
     {
         private readonly float masterVolume;
-        private readonly bool muted;
 
-        public AudioVolumeNotificationData(float masterVolume, bool muted)
+        public AudioVolumeNotificationData(float masterVolume)
         {
             this.masterVolume = masterVolume;
-            this.muted = muted;
         }
 
         public float MasterVolume
         {
             get { return masterVolume; }
-        }
-
-        public bool Muted
-        {
-            get { return muted; }
         }
     }
 
