@@ -1724,8 +1724,11 @@ namespace HVSCScanner {
 
                                if (this.HARDRESTART)
                                 {
+                                    int intPlayedBefore = this.intTimesPlayed;
                                     this.KillProcess(this.intSidPlayProcessID);
                                     this.intSidPlayProcessID = this.PlaySid(strBasePath + @"\" + this.dataGridView1.Rows[this.intCurrentTuneInDataGridView].Cells[9].Value.ToString(), 0);
+                                    // PlaySid starts each tune's count at 1; a restart keeps it.
+                                    this.intTimesPlayed = intPlayedBefore;
                                 }
                                 
                                 this.intTimesPlayed++;

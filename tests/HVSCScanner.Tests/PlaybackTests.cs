@@ -123,6 +123,30 @@ namespace HVSCScanner.Tests
         }
 
         [Fact]
+        public void RepeatWithHardRestartRestartsTheTuneThenMovesOn()
+        {
+            Form1 form = TestData.OpenScanned(TestData.NewCollection());
+            try
+            {
+                Ui.Run(() =>
+                {
+                    Ui.Field<CheckBox>(form, "chkbox_manualplaytime").Checked = true;
+                    Ui.Field<TextBox>(form, "txt_deftime").Text = "2";
+                    Ui.Call(form, "txt_deftime_Leave", form, EventArgs.Empty);
+                    Ui.Field<CheckBox>(form, "chkbox_repeat").Checked = true;
+                    Ui.Field<TextBox>(form, "txt_repeattimes").Text = "2";
+                    Ui.Click(form, "txt_repeattimes_Leave");
+                    Ui.Field<CheckBox>(form, "chkbox_hardrestart").Checked = true;
+                });
+                int first = PlayAndWait(form);
+                Assert.True(Ui.WaitFor(() => Ui.Field<int>(form, "intSidPlayProcessID") != first, 6000));
+                Assert.Equal(0, Ui.Run(() => Ui.Field<int>(form, "intCurrentTuneInDataGridView")));
+                Assert.True(Ui.WaitFor(() => Ui.Field<int>(form, "intCurrentTuneInDataGridView") == 1, 8000));
+            }
+            finally { TestData.Close(form); }
+        }
+
+        [Fact]
         public void PauseShowsPausedAndStopsThePlayTimer()
         {
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
