@@ -1265,7 +1265,6 @@ namespace HVSCScanner {
                     this.objSTIL.Clear();
                     this.objHVSC.Clear();
 
-                    this.dataGridView1.DataSource = null;
                     if (this._SCANSTIL)
                         this.objSTIL = this.LoadSTILtoDatatable();
 
@@ -1410,7 +1409,6 @@ namespace HVSCScanner {
 
         private void primaryToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.dataGridView1.DataSource = null;
             this.StopAllPlaying();
             this.ConnectMDB();
             this.FillComposersDDL();

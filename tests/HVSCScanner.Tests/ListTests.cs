@@ -47,6 +47,17 @@ namespace HVSCScanner.Tests
             Ui.Run(() => ((DataTable)TestData.Grid(form).DataSource).Rows.Find(relPath)["Runtime"] = runtime);
         }
 
+        /// <summary>Drags the main grid's scroll bar to its right end, as a user does.</summary>
+        private static void ScrollFullyRight(Form1 form)
+        {
+            Ui.Run(() =>
+            {
+                HScrollBar bar = Ui.Field<HScrollBar>(TestData.Grid(form), "horizontalScrollBar");
+                bar.Value = bar.Maximum - bar.LargeChange + 1;
+                Ui.Call(TestData.Grid(form), "OnHScrollBarScroll", bar, new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value));
+            });
+        }
+
         [Fact]
         public void SaveMainAndLoadItInANewWindowLeavesOutUnknownRuntimes()
         {
@@ -109,7 +120,7 @@ namespace HVSCScanner.Tests
         }
 
         [Fact]
-        public void SaveMainOverAnExistingFileReplacesItsTunes()
+        public void SaveMainOverAnExistingFileReplacesItsTunesAndLoadOrScanWorkScrolledRight()
         {
             string mdb = NewMdb();
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
@@ -117,9 +128,18 @@ namespace HVSCScanner.Tests
             {
                 RunWithFile(form, "primaryToolStripMenuItem1_Click", mdb);
                 RunWithFile(form, "primaryToolStripMenuItem1_Click", mdb, overwrite: true);
+                ScrollFullyRight(form);
+                lock (Ui.Errors) Ui.Errors.Clear();
+                object scanned = Ui.Run(() => TestData.Grid(form).DataSource);
                 RunWithFile(form, "primaryToolStripMenuItem_Click", mdb);
-                Assert.True(Ui.WaitFor(() => TestData.Grid(form).Rows.Count > 0), "nothing loaded");
+                Assert.True(Ui.WaitFor(() => TestData.Grid(form).DataSource != scanned), "nothing loaded");
                 Assert.Equal(new[] { "Alpha.sid", "Beta.sid", "Gamma.sid" }, Files(form, "dataGridView1"));
+
+                // A new scan from a scrolled grid, too.
+                ScrollFullyRight(form);
+                Ui.Run(() => Ui.Click(form, "scanHVSC_Click"));
+                Assert.True(Ui.WaitFor(() => !Ui.Field<Panel>(form, "panel_scanstatus").Visible));
+                lock (Ui.Errors) Assert.DoesNotContain(Ui.Errors, e => e.StackTrace.Contains("DataGridView"));
             }
             finally { TestData.Close(form); }
         }
