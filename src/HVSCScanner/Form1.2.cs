@@ -575,6 +575,7 @@ namespace HVSCScanner
 
                 if (strPanelState ==  "TEXTLINE_FX")
                 {
+                    if (_bmpText != null) _bmpText.Dispose();
                     _bmpText = (Bitmap)FancyText.ImageFromText(strOutput, font, dyncol, dyncol1);
                     e.Graphics.DrawImage(_bmpText, new Rectangle(starttext, 30, 
                         picBack.Width - 10, picBack.Height - 80));

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Text;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -276,6 +279,35 @@ namespace HVSCScanner.Tests
                 Assert.Equal("TEXTLINE_FX", Ui.Run(() => form.strPanelState));
             }
             finally { Close(form); }
+        }
+
+        [Fact]
+        public void GlowTextPanelPaintsInTheEmbeddedFontWithoutEatingMemory()
+        {
+            Form1 form = TestData.OpenScanned(TestData.NewCollection());
+            try
+            {
+                // The display font as the constructor unpacks and loads it from the program.
+                string ttf = Path.Combine(Path.GetTempPath(), "font-" + Guid.NewGuid().ToString("N") + ".ttf");
+                using (Stream res = typeof(Form1).Assembly.GetManifestResourceStream("HSVC_Manager.Resources.Digitek.ttf"))
+                using (FileStream file = File.Create(ttf)) res.CopyTo(file);
+                Ui.Run(() => { Ui.Field<PrivateFontCollection>(form, "pfc").AddFontFile(ttf); form.strPanelState = "TEXTLINE_FX"; });
+                PictureBox pic = Ui.Field<PictureBox>(form, "picBack");
+                long before = Process.GetCurrentProcess().WorkingSet64, grown = 0;
+                for (int i = 0; i < 40 && grown < 300L << 20; i++)
+                {
+                    Ui.Run(() =>
+                    {
+                        using (Bitmap canvas = new Bitmap(pic.Width, pic.Height))
+                        using (Graphics g = Graphics.FromImage(canvas))
+                            Ui.Call(form, "picBack_Paint", pic, new PaintEventArgs(g, pic.ClientRectangle));
+                    });
+                    grown = Process.GetCurrentProcess().WorkingSet64 - before;
+                }
+                Assert.True(grown < 200L << 20, "grew by " + (grown >> 20) + " MB");
+                Assert.NotNull(Ui.Field<Bitmap>(form, "_bmpText"));
+            }
+            finally { TestData.Close(form); }
         }
 
         // ---- 4. info panel, views, window buttons ----

@@ -23,6 +23,9 @@ namespace HVSC_Manager.Classes
             {
                 // find out how big the image needs to be
                 SizeF objSize = objGraphics.MeasureString(strText, fnt);
+                // Mono's libgdiplus can measure a private font's line thousands of pixels tall, and
+                // the bitmaps below would take gigabytes; no line is taller than twice the font.
+                objSize.Height = Math.Min(objSize.Height, 2 * fnt.SizeInPoints * objGraphics.DpiY / 72);
 
                 // The measured size is truncated to whole pixels.
                 using (Bitmap objBitmap = new Bitmap((int)objSize.Width, (int)objSize.Height))
