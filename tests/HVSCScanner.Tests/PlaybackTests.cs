@@ -34,6 +34,17 @@ namespace HVSCScanner.Tests
             return Pid(form);
         }
 
+        /// <summary>Checks "Play time" in the options panel and enters the seconds.</summary>
+        private static void SetPlayTime(Form1 form, string seconds)
+        {
+            Ui.Run(() =>
+            {
+                Ui.Field<CheckBox>(form, "chkbox_manualplaytime").Checked = true;
+                Ui.Field<TextBox>(form, "txt_deftime").Text = seconds;
+                Ui.Call(form, "txt_deftime_Leave", form, EventArgs.Empty);
+            });
+        }
+
         [Fact]
         public void PlayStartsThePlayerOnTheFirstTuneAndStopEndsIt()
         {
@@ -104,12 +115,7 @@ namespace HVSCScanner.Tests
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
             try
             {
-                Ui.Run(() =>
-                {
-                    Ui.Field<CheckBox>(form, "chkbox_manualplaytime").Checked = true;
-                    Ui.Field<TextBox>(form, "txt_deftime").Text = "2";
-                    Ui.Call(form, "txt_deftime_Leave", form, EventArgs.Empty);
-                });
+                SetPlayTime(form, "2");
                 Assert.True(Ui.Run(() => Ui.Field<CheckBox>(form, "chkbox_jukeboxmode").Checked));
                 PlayAndWait(form);
                 Assert.True(Ui.WaitFor(() => Ui.Field<int>(form, "intCurrentTuneInDataGridView") == 1, 8000));
@@ -128,11 +134,9 @@ namespace HVSCScanner.Tests
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
             try
             {
+                SetPlayTime(form, "2");
                 Ui.Run(() =>
                 {
-                    Ui.Field<CheckBox>(form, "chkbox_manualplaytime").Checked = true;
-                    Ui.Field<TextBox>(form, "txt_deftime").Text = "2";
-                    Ui.Call(form, "txt_deftime_Leave", form, EventArgs.Empty);
                     Ui.Field<CheckBox>(form, "chkbox_repeat").Checked = true;
                     Ui.Field<TextBox>(form, "txt_repeattimes").Text = "2";
                     Ui.Click(form, "txt_repeattimes_Leave");
