@@ -1248,7 +1248,7 @@ namespace HVSCScanner {
             panel_scanstatus.BringToFront();
             
             this.StopAllPlaying();
-            if (this._HVSCBasePath != null && this._HVSCBasePath.Equals(""))
+            if (string.IsNullOrEmpty(this._HVSCBasePath))
             {
                 MessageBox.Show("HVSC Basepath not defined");
             }

@@ -1183,7 +1183,8 @@ namespace HVSCScanner
                 });
             };
 
-            backgroundWorker_HVSCSCAN.RunWorkerCompleted += (obj, ev) => { };
+            // A scan that failed, such as on a missing folder, says why and closes its panel.
+            backgroundWorker_HVSCSCAN.RunWorkerCompleted += (obj, ev) => { if (ev.Error != null) { panel_scanstatus.Visible = false; MessageBox.Show(ev.Error.Message, "Error scanning HVSC"); } };
             backgroundWorker_HVSCSCAN.RunWorkerAsync();
 
         }

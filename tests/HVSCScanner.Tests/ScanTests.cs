@@ -77,6 +77,27 @@ namespace HVSCScanner.Tests
         }
 
         [Fact]
+        public void ScanHvscWithNoBasePathKeepsTheListAndOnAMissingFolderSaysWhy()
+        {
+            string c64 = TestData.NewCollection();
+            Form1 form = TestData.OpenScanned(c64);
+            try
+            {
+                Ui.Run(() => Ui.SetField(form, "_HVSCBasePath", null));
+                Ui.Post(() => Ui.Click(form, "scanHVSC_Click"));
+                Assert.Equal("HVSC Basepath not defined", Ui.AnswerMessage());
+                Assert.Equal(3, Ui.Run(() => TestData.Grid(form).Rows.Count));
+
+                Ui.Run(() => Ui.SetField(form, "_HVSCBasePath", c64));
+                Directory.Move(c64, c64 + ".moved");
+                Ui.Post(() => Ui.Click(form, "scanHVSC_Click"));
+                Assert.Contains("C64Music", Ui.AnswerMessage());
+                Assert.False(Ui.Run(() => Ui.Field<Panel>(form, "panel_scanstatus").Visible));
+            }
+            finally { TestData.Close(form); }
+        }
+
+        [Fact]
         public void ScanSididNamesEachTunesPlayer()
         {
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
