@@ -1213,7 +1213,8 @@ namespace HVSCScanner
 
             backgroundWorker_SIDIDSCAN.DoWork += (obj, ev) =>
             {
-                lbl_Scanstatus.Text = "Scanning all available SIDIDs...";
+                // The label and the grid belong to the window's thread.
+                Invoke((MethodInvoker)delegate { lbl_Scanstatus.Text = "Scanning all available SIDIDs..."; });
 
                 string strPath;
                 string strName;
@@ -1221,7 +1222,7 @@ namespace HVSCScanner
 
                 string strCurrentFile = string.Empty;
 
-                dataGridView1.Columns[7].Visible = true;
+                Invoke((MethodInvoker)delegate { dataGridView1.Columns[7].Visible = true; });
 
                 // The SIDID tool identifies the players folder by folder; ParseSIDID fills objSIDID.
                 objSIDID.Clear();

@@ -101,6 +101,8 @@ namespace HVSCScanner.Tests
         public void ScanSididNamesEachTunesPlayer()
         {
             Form1 form = TestData.OpenScanned(TestData.NewCollection());
+            // As under a debugger on Windows: a control touched from the scan's worker throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
             try
             {
                 Ui.Run(() => Ui.Click(form, "scanSIDID_Click"));
@@ -109,7 +111,7 @@ namespace HVSCScanner.Tests
                     "SIDID: " + TestData.Cell(form, "Alpha.sid", "SIDID") + "/" + TestData.Cell(form, "Beta.sid", "SIDID"));
                 Assert.Equal("", TestData.Cell(form, "Gamma.sid", "SIDID"));
             }
-            finally { TestData.Close(form); }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; TestData.Close(form); }
         }
 
         [Fact]
