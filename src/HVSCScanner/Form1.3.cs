@@ -885,10 +885,10 @@ namespace HVSCScanner
             System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             saveFileDialog1.Filter = "WAVE (WAV) File|*.WAV";
             saveFileDialog1.Title = "Save SID to WAV File";
-            // Replace is case-sensitive, so a name ending in ".SID" keeps its extension in the
-            // suggested file name.
-            saveFileDialog1.FileName = strFolder.Replace(".sid", ".wav");
-            saveFileDialog1.ShowDialog();
+            // The suggested name is the tune's with ".wav" for ".sid" in any case, so saving it
+            // never writes over the tune. Cancel converts nothing.
+            saveFileDialog1.FileName = Path.ChangeExtension(strFolder, ".wav");
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
             string strarg = "-t:\"" + saveFileDialog1.FileName + "\" \"" + strFolder + "\"";
           
             if (saveFileDialog1.FileName != "")
@@ -911,7 +911,8 @@ namespace HVSCScanner
                     p.Start();
 
                     // The completion message appears once the converter exits, whatever its exit
-                    // code.
+                    // code. Its output is read to the end, so a full pipe cannot stall it.
+                    p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                 };
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -197,13 +198,25 @@ namespace HVSCScanner.Tests
         }
 
         [Fact]
-        public void DumpToWavWritesAWaveFileThroughTheConverter()
+        public void DumpToWavWritesAWaveFileThroughTheConverterAndCancelWritesNothing()
         {
-            Form1 form = TestData.OpenScanned(TestData.NewCollection());
+            string c64 = TestData.NewCollection();
+            Form1 form = TestData.OpenScanned(c64);
             string wav = Path.Combine(Path.GetTempPath(), "dump-" + Guid.NewGuid().ToString("N") + ".wav");
+            // A converter that writes more than a pipe holds before it converts.
+            string chatty = wav + ".sh";
+            File.WriteAllText(chatty, "#!/bin/sh\nhead -c 200000 /dev/zero | tr '\\0' x\nexec " + Path.Combine(TestData.Repo, "stubs", "sid2wav", "sid2wav") + " \"$@\"\n");
+            Process.Start("chmod", "+x " + chatty).WaitForExit();
             try
             {
                 PlayAndWait(form);
+                Ui.Post(() => Ui.Click(form, "Sid2Wav_Click"));
+                Form dialog = Ui.WaitForForm(f => f.GetType().Name == "DialogForm");
+                Ui.Run(() => Ui.Controls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Cancel").PerformClick());
+                string beside = Path.Combine(c64, RelPath(form, 0).Replace(".sid", ".wav"));
+                Assert.False(Ui.WaitFor(() => File.Exists(beside), 3000));
+
+                Ui.Run(() => Ui.SetField(form, "SIDPLAYDOSPath", chatty));
                 Ui.Post(() => Ui.Click(form, "Sid2Wav_Click"));
                 Ui.AnswerFile(wav);
                 Assert.Contains("created", Ui.AnswerMessage());
