@@ -1433,7 +1433,7 @@ namespace HVSCScanner
             try
             {
                 DataView view = new DataView(objDBTable);
-                view.RowFilter = "distinct Author";
+                view = new DataView(view.ToTable(true, "Author"));
 
                 return DVtoDatatable (view); 
             }

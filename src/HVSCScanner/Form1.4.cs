@@ -695,19 +695,19 @@ namespace HVSCScanner
             switch (e.KeyCode)
             {
                 case Keys.Back:
-                    break;
+                    return;
                 case Keys.Left:
-                    break;
+                    return;
                 case Keys.Right:
-                    break;
+                    return;
                 case Keys.Tab:
-                    break;
+                    return;
                 case Keys.Up:
-                    break;
+                    return;
                 case Keys.Delete:
-                    break;
+                    return;
                 case Keys.Down:
-                    break;
+                    return;
             }
             string old = cbo.Text;
             // FindString matches a prefix without regard to case. The rest of the matched item is

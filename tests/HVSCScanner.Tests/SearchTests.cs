@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -132,6 +133,28 @@ namespace HVSCScanner.Tests
                     composers.SelectedIndex = composers.FindStringExact("Hank Composer");
                 });
                 Assert.Equal(new[] { "Gamma.sid" }, Files(form));
+
+                // Typing completes a composer's name; Backspace takes the completion away.
+                Func<string, Keys, string> type = (text, key) => Ui.Run(() =>
+                {
+                    ComboBox composers = Ui.Field<ComboBox>(form, "ddl_composers");
+                    composers.Text = text;
+                    Ui.Call(form, "ddl_composers_KeyUp", composers, new KeyEventArgs(key));
+                    return composers.Text;
+                });
+                Assert.Equal("Hank Composer", type("Ha", Keys.A));
+                Assert.Equal("Ha", type("Ha", Keys.Back));
+
+                // The composers of a list are its distinct authors.
+                Assert.Equal(3, Ui.Run(() =>
+                {
+                    DataTable twice = Ui.Field<DataTable>(form, "objBACKUP").Copy();
+                    DataRow copy = twice.NewRow();
+                    copy.ItemArray = twice.Rows[0].ItemArray;
+                    copy["RelPath"] = "copy";
+                    twice.Rows.Add(copy);
+                    return ((DataTable)Ui.Call(form, "ComposersInCurrentDataView", twice)).Rows.Count;
+                }));
             }
             finally { TestData.Close(form); }
         }
