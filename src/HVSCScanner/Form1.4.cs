@@ -226,9 +226,9 @@ namespace HVSCScanner
         }
         string WebRequest_CSDBSearch_Release(string strFilename)
         {
-            // Backslashes become %2F, the encoded forward slash, before the path is put into the
-            // query.
-            strFilename = strFilename.Replace("\\", "%2F");            
+            // Backslashes become %2F, the encoded forward slash, and characters such as &, # and +
+            // are encoded too before the path is put into the query.
+            strFilename = Uri.EscapeDataString(strFilename.Replace("\\", "/"));
 
             // There is no try here, so network or parsing exceptions reach the caller.
             WebRequest wrequest = WebRequest.Create("http://noname.c64.org/csdb/search/?seinsel=all&search=" + strFilename + "&Go.x=9&Go.y=7&Go=Go");
@@ -254,9 +254,9 @@ namespace HVSCScanner
         //Used for SCRAPPING HVSC RELINFO
         static string GetFirstParagraph(string file)
         {
-            // Without RegexOptions.Singleline, '.' does not match line breaks, so the content
-            // between the markers must be on one line to match.
-            Match m = Regex.Match(file, "<!-- ----- START MAIN CONTENT ----- -->\\s*(.+?)\\s*<!-- ----- END MAIN CONTENT ----- -->");
+            // RegexOptions.Singleline lets '.' match line breaks, so the content between the
+            // markers may span several lines.
+            Match m = Regex.Match(file, "<!-- ----- START MAIN CONTENT ----- -->\\s*(.+?)\\s*<!-- ----- END MAIN CONTENT ----- -->", RegexOptions.Singleline);
             if (m.Success == true)
             {
                 return m.Groups[1].Value;

@@ -446,5 +446,12 @@ namespace HVSCScanner.Tests
             }
             finally { Close(form); }
         }
+
+        [Fact]
+        public void CsdbPageScrapeTakesMainContentThatSpansLines()
+        {
+            string page = "<html><!-- ----- START MAIN CONTENT ----- -->\n<b>Release</b>\n<i>info</i>\n<!-- ----- END MAIN CONTENT ----- --></html>";
+            Assert.Equal("<b>Release</b>\n<i>info</i>", typeof(Form1).GetMethod("GetFirstParagraph", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { page }));
+        }
     }
 }
