@@ -275,6 +275,7 @@ namespace HVSCScanner
 
             //set registry key
             Currentkey = Currentkey.CreateSubKey("Software\\SelnoZa\\HVSCScanner");
+            Currentkey.Close();
 
             //set SIDPlay path
             try
@@ -352,13 +353,14 @@ namespace HVSCScanner
             //set SCANSIDID
             try
             {
-                // Like the other flag blocks below, this only ever sets true. A false setting
-                // leaves the current value unchanged.
+                // The scan flags follow the setting both ways, so one turned off in the settings
+                // is off at once.
                 if (SettingsHandler.SCANSIDID.ToLower() == "true")
                 {
                     SettingsFrm.SCANSIDID = true;
                     SCANSIDID = true;
                 }
+                else SCANSIDID = false;
             }
             catch (Exception)
             {
@@ -373,6 +375,7 @@ namespace HVSCScanner
                     SettingsFrm.SCANSNGLength = true;
                     SCANSNGLength = true;
                 }
+                else SCANSNGLength = false;
             }
             catch (Exception)
             {
@@ -449,6 +452,7 @@ namespace HVSCScanner
                     SettingsFrm.SCANSTIL = true;
                     SCANSTIL = true;
                 }
+                else SCANSTIL = false;
             }
             catch (Exception)
             {
@@ -1134,9 +1138,9 @@ namespace HVSCScanner
                     dt = RemoveDataGridViewJunk(dt);
 
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    MessageBox.Show(ex.Message, "Error while merging STIL");
 
                 }
 
