@@ -589,7 +589,7 @@ namespace HVSCScanner
 
                 // Drawn after the text so the overlay, with alpha intOpacy and fade_panel's
                 // colour, covers it as it fades.
-                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(intOpacy, fade_panel.BackColor.R,
+                e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(Math.Min(intOpacy, 255), fade_panel.BackColor.R,
                 fade_panel.BackColor.G, fade_panel.BackColor.B)), drawRect1);
 
                 e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -900,7 +900,7 @@ namespace HVSCScanner
             else
             {
                 // With jukebox off, the dependent options are disabled, and then a checked repeat
-                // box re-enables its count field.
+                // box re-enables its count field and a checked play time box its time field.
                 chkbox_manualplaytime.Enabled = false;
                 chkbox_playsonglength.Enabled = false;
                 chkbox_playsonglength.Enabled = false;
@@ -911,7 +911,7 @@ namespace HVSCScanner
                 _JUKEBOXMODE = false;
 
                 if (chkbox_repeat.Checked) txt_repeattimes.Enabled = true;
-                if (chkbox_playsonglength.Checked) txt_deftime.Enabled = true;
+                if (chkbox_manualplaytime.Checked) txt_deftime.Enabled = true;
 
                 bolManualPlay = true;
             }

@@ -1031,6 +1031,7 @@ namespace HVSCScanner
                 }
 
                 SuspendThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
 
@@ -1055,6 +1056,7 @@ namespace HVSCScanner
                 }
 
                 ResumeThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
 

@@ -370,6 +370,8 @@ namespace HVSCScanner
         private static extern uint SuspendThread(IntPtr hThread);
         [DllImport("kernel32.dll")]
         private static extern int ResumeThread(IntPtr hThread);
+        [DllImport("kernel32.dll")]
+        private static extern bool CloseHandle(IntPtr hObject);
         #endregion
 
         public struct CurrentSidTuneStruct
@@ -915,6 +917,7 @@ namespace HVSCScanner
                     MessageBox.Show(dv.Count + " Items found");
                     bolSearchViewActive = true;
                 }
+                f.Dispose();
             }
             else
                 MessageBox.Show("No data loaded");
