@@ -100,18 +100,19 @@ namespace HVSCScanner.Tests
         [Fact]
         public void ScanSididNamesEachTunesPlayer()
         {
-            Form1 form = TestData.OpenScanned(TestData.NewCollection());
-            // As under a debugger on Windows: a control touched from the scan's worker throws.
+            // As under a debugger on Windows: a control touched from a scan's worker throws.
             Control.CheckForIllegalCrossThreadCalls = true;
+            Form1 form = null;
             try
             {
+                form = TestData.OpenScanned(TestData.NewCollection());
                 Ui.Run(() => Ui.Click(form, "scanSIDID_Click"));
                 Assert.True(Ui.WaitFor(() => TestData.Cell(form, "Alpha.sid", "SIDID") == "Test_Player"
                     && TestData.Cell(form, "Beta.sid", "SIDID") == "Rob_Hubbard"),
                     "SIDID: " + TestData.Cell(form, "Alpha.sid", "SIDID") + "/" + TestData.Cell(form, "Beta.sid", "SIDID"));
                 Assert.Equal("", TestData.Cell(form, "Gamma.sid", "SIDID"));
             }
-            finally { Control.CheckForIllegalCrossThreadCalls = false; TestData.Close(form); }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; if (form != null) TestData.Close(form); }
         }
 
         [Fact]
