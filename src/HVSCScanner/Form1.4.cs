@@ -712,6 +712,8 @@ namespace HVSCScanner
                     return;
                 case Keys.Down:
                     return;
+                case Keys.ShiftKey:
+                    return;
             }
             string old = cbo.Text;
             // FindString matches a prefix without regard to case. The rest of the matched item is

@@ -144,6 +144,14 @@ namespace HVSCScanner.Tests
                 });
                 Assert.Equal("Hank Composer", type("Ha", Keys.A));
                 Assert.Equal("Ha", type("Ha", Keys.Back));
+                // Shift let go after a capital keeps the completion selected, so typing goes on.
+                type("H", Keys.H);
+                Assert.Equal("ank Composer", Ui.Run(() =>
+                {
+                    ComboBox composers = Ui.Field<ComboBox>(form, "ddl_composers");
+                    Ui.Call(form, "ddl_composers_KeyUp", composers, new KeyEventArgs(Keys.ShiftKey));
+                    return composers.SelectedText;
+                }));
 
                 // The composers of a list are its distinct authors.
                 Assert.Equal(3, Ui.Run(() =>
