@@ -424,7 +424,7 @@ namespace HVSCScanner
                 // Releasing capture and sending a non-client button-down lets Windows drag the
                 // form as if its caption were grabbed.
                 ReleaseCapture();
-                SendMessage(this.Handle, WM_NCLBUTTONDOWN, 2, 0);
+                SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
             }
         }
 
@@ -533,14 +533,14 @@ namespace HVSCScanner
 
                 Int32 starttext = 5;
 
-                // The later check wins: text shorter than DESKTOP_JOURNALPLAYBACK gets size 16 and
-                // starts at NumLEDS, even where the length check above set 8.
+                // The later check wins: text shorter than 32 gets size 16 and starts at 15, even
+                // where the length check above set 8.
                 if (strOutput.Length > 39) fontsize = 8;
 
-                if (strOutput.Length < DESKTOP_JOURNALPLAYBACK)
+                if (strOutput.Length < 32)
                 {
                     fontsize = 16;
-                    starttext = NumLEDS;
+                    starttext = 15;
                 }
 
                 FontFamily fontFamily = pfc.Families[0];
@@ -548,7 +548,7 @@ namespace HVSCScanner
                 lbl_status.Font = font;
 
                 RectangleF drawRect = new Rectangle(10, 10, picBack.Width - 10, picBack.Height - 40);
-                RectangleF drawRect1 = new Rectangle(0, NumLEDS, picBack.Width, 50);
+                RectangleF drawRect1 = new Rectangle(0, 15, picBack.Width, 50);
 
 
                 Color dyncol;
@@ -1352,7 +1352,7 @@ namespace HVSCScanner
 
         /// <summary>
         /// Returns up to seven entries in a fixed order. Entries 0 to 3 are fixed-offset header
-        /// fields of DESKTOP_JOURNALPLAYBACK bytes each. Entry 2 is GetYear applied to the same
+        /// fields of 32 bytes each. Entry 2 is GetYear applied to the same
         /// bytes as entry 3. Entry 4 is 100 bytes at 124, entry 5 is two bytes at 118 as text, and
         /// entry 6 is two bytes at 16 as Base64, which is always 4 characters. A file too short for
         /// an offset makes GetString throw; the outer catch then returns the entries read so far,
@@ -1372,10 +1372,10 @@ namespace HVSCScanner
                 objFileStream.Close();
                 objFileStream.Dispose();
 
-                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 54, DESKTOP_JOURNALPLAYBACK)).Trim());
-                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 22, DESKTOP_JOURNALPLAYBACK)).Trim());
-                objReturn.Add(GetYear(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 86, DESKTOP_JOURNALPLAYBACK)).Trim()));
-                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 86, DESKTOP_JOURNALPLAYBACK)).Trim());
+                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 54, 32)).Trim());
+                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 22, 32)).Trim());
+                objReturn.Add(GetYear(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 86, 32)).Trim()));
+                objReturn.Add(CleanString(System.Text.Encoding.UTF8.GetString(FileDump, 86, 32)).Trim());
 
                 try
                 { 
