@@ -467,7 +467,7 @@ namespace HVSCScanner {
             this.LBL_PlayerOptions.Size = new System.Drawing.Size(22, 154);
             this.LBL_PlayerOptions.TabIndex = 12;
             this.LBL_PlayerOptions.Text = "PLAYER OPTIONS";
-            this.LBL_PlayerOptions.MouseClick += new System.Windows.Forms.MouseEventHandler(this.verticalLabel1_MouseClick);
+            this.LBL_PlayerOptions.MouseClick += new System.Windows.Forms.MouseEventHandler(this.LBL_PlayerOptions_MouseClick);
             // 
             // optionspanel
             // 
@@ -1144,13 +1144,13 @@ namespace HVSCScanner {
        
         private void SidDump_Click(object sender, EventArgs e)
         {
-            string oUTput = GetSIDDUMPOutput(strBasePath + @"\" + CurrentSidTune.relpath);
+            string output = GetSIDDUMPOutput(strBasePath + @"\" + CurrentSidTune.relpath);
             this.listBox1.Items.Clear();
             this.panel_siddump.Show();
 
         ArrayList oOut = new ArrayList();
                                                                     
-        oOut.AddRange(System.Text.RegularExpressions.Regex.Split(oUTput, System.Environment.NewLine));
+        oOut.AddRange(System.Text.RegularExpressions.Regex.Split(output, System.Environment.NewLine));
         listBox1.Items.Add(strBasePath + @"\" + CurrentSidTune.relpath);
         for (int i = 0; i < oOut.Count-1; i++)
         {

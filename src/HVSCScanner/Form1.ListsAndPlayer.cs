@@ -820,7 +820,7 @@ namespace HVSCScanner
             return String.Format("{0:00}:{1:00}:{2:00}", duration.Hours, duration.Minutes, duration.Seconds);
         }
 
-        private int PlaySid(string strThis, int intTune)
+        private int PlaySid(string strFile, int intTune)
         {
             // The row's fields are copied into CurrentSidTune before the file check, so they are
             // set even when 0 is returned.
@@ -849,7 +849,7 @@ namespace HVSCScanner
             if (intTune > 0)
                 strtune = "-o" + intTune.ToString() + " ";
 
-            if (!File.Exists(strThis))
+            if (!File.Exists(strFile))
             {
                 lbl_info.Text = "SidFile not found";
                 return 0;
@@ -859,7 +859,7 @@ namespace HVSCScanner
                 try
                 {
                     iScroll = 0;
-                    Process p = Onyeyiri.Desktop.CreateProcess(SIDPLAYPath, strtune + "\"" + strThis + "\"", "sidplaydesktop");
+                    Process p = Onyeyiri.Desktop.CreateProcess(SIDPLAYPath, strtune + "\"" + strFile + "\"", "sidplaydesktop");
                     ResetVolume();
                     // The caller gets the new process ID, or 0 when the file is missing or the
                     // start failed.
@@ -874,7 +874,7 @@ namespace HVSCScanner
             }
         }
 
-        private void Sid2Wav(string strFolder)
+        private void Sid2Wav(string strFile)
         {
             if (!System.IO.File.Exists(SIDPLAYDOSPath))
             {
@@ -887,9 +887,9 @@ namespace HVSCScanner
             saveFileDialog1.Title = "Save SID to WAV File";
             // The suggested name is the tune's with ".wav" for ".sid" in any case, so saving it
             // never writes over the tune. Cancel converts nothing.
-            saveFileDialog1.FileName = Path.ChangeExtension(strFolder, ".wav");
+            saveFileDialog1.FileName = Path.ChangeExtension(strFile, ".wav");
             if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
-            string strarg = "-t:\"" + saveFileDialog1.FileName + "\" \"" + strFolder + "\"";
+            string strarg = "-t:\"" + saveFileDialog1.FileName + "\" \"" + strFile + "\"";
           
             if (saveFileDialog1.FileName != "")
             {
@@ -930,7 +930,7 @@ namespace HVSCScanner
 
         }
 
-        private void Sid2MP3(string strFolder)
+        private void Sid2MP3(string strFile)
         {
             if (!System.IO.File.Exists(SIDPLAYDOSPath))
             {
@@ -941,7 +941,7 @@ namespace HVSCScanner
             System.Windows.Forms.SaveFileDialog saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             saveFileDialog1.Filter = "WAVE (WAV) File|*.WAV";
             saveFileDialog1.Title = "Save SID to WAV File";
-            saveFileDialog1.FileName = strFolder.Replace(".sid", ".wav");
+            saveFileDialog1.FileName = strFile.Replace(".sid", ".wav");
             saveFileDialog1.ShowDialog();
 
             if (saveFileDialog1.FileName != "")

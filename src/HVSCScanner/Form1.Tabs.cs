@@ -36,11 +36,11 @@ namespace HVSCScanner
         /// </summary>
         private void button1_Click_1(object sender, EventArgs e)
         {
-            ArrayList xx = EnumerateHVSCFolders();
+            ArrayList arrFolders = EnumerateHVSCFolders();
 
-            for (int j = 0; j < xx.Count ; j++)
+            for (int j = 0; j < arrFolders.Count ; j++)
             {
-                MessageBox.Show(xx[j].ToString ());
+                MessageBox.Show(arrFolders[j].ToString ());
             }
         }
 
@@ -340,7 +340,7 @@ namespace HVSCScanner
              }
         }
              
-        private void verticalLabel1_MouseClick(object sender, MouseEventArgs e)
+        private void LBL_PlayerOptions_MouseClick(object sender, MouseEventArgs e)
         {
             if (optionspanel.Visible)
             {
@@ -1064,12 +1064,12 @@ namespace HVSCScanner
                         subfolders2 = Directory.GetDirectories(dir1.ToString(), "*");
 
 
-                        foreach (string bitch in subfolders2)
+                        foreach (string dir2 in subfolders2)
                         {
                             foreach (string tunes in filesExt)
                             {
                                 //files loopen
-                                foreach (string currsid in Directory.GetFiles(bitch.ToString(), tunes))
+                                foreach (string currsid in Directory.GetFiles(dir2.ToString(), tunes))
                                 {
                                     try
                                     {
@@ -1157,9 +1157,9 @@ namespace HVSCScanner
                         }
                     }
 
-                    string strip = GetStilIP(strFolder, "StilIP.txt");
-                    if (strip.Length > 0)
-                        thisDatabaseHandling.AddStilIP(strip);
+                    string strStilIP = GetStilIP(strFolder, "StilIP.txt");
+                    if (strStilIP.Length > 0)
+                        thisDatabaseHandling.AddStilIP(strStilIP);
                 }
 
                 

@@ -497,7 +497,7 @@ namespace HVSCScanner
 
         #region "      Player Vars"
 
-        public Desktop d = Desktop.CreateDesktop("sidplaydesktop");
+        public Desktop sidplayDesktop = Desktop.CreateDesktop("sidplaydesktop");
         private int intPlayDuration;
         public float floatLastVol;
 

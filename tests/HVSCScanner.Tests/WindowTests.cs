@@ -172,7 +172,7 @@ namespace HVSCScanner.Tests
             try
             {
                 Panel panel = Ui.Field<Panel>(form, "optionspanel");
-                Ui.Run(() => Ui.Call(form, "verticalLabel1_MouseClick", form, LeftClick));
+                Ui.Run(() => Ui.Call(form, "LBL_PlayerOptions_MouseClick", form, LeftClick));
                 Assert.True(Ui.Run(() => panel.Visible));
                 Ui.Run(() =>
                 {
@@ -182,7 +182,7 @@ namespace HVSCScanner.Tests
                     Ui.Field<TextBox>(form, "txt_deftime").Text = "3";
                     Ui.Click(form, "txt_deftime_Leave");
                 });
-                Ui.Run(() => Ui.Call(form, "verticalLabel1_MouseClick", form, LeftClick));
+                Ui.Run(() => Ui.Call(form, "LBL_PlayerOptions_MouseClick", form, LeftClick));
                 Assert.False(Ui.Run(() => panel.Visible));
 
                 form = Restart(form);
