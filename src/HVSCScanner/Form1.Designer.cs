@@ -1839,8 +1839,8 @@ namespace HVSCScanner {
 
 
               }
-              catch (Exception ex)
-              {ex.ToString(); }
+              catch (Exception)
+              { }
           }
       }
 
@@ -1871,7 +1871,7 @@ namespace HVSCScanner {
             }
             this.strPanelFade = "HOLD";
             if (getOSInfo().ToLower().Contains("xp"))
-                this.trackBar1.Value = (int)this.uintCurrVol;
+                this.trackBar1.Value = this.uintCurrVol;
 
             if (this._HVSCBasePath != null && this._HVSCBasePath != "")
             this.strBasePath = this._HVSCBasePath.Substring(0, this._HVSCBasePath.LastIndexOf("C64Music") + 8);

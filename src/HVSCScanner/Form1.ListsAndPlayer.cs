@@ -385,7 +385,6 @@ namespace HVSCScanner
                         i++;
                     }
                     myAccessConn.Close();
-                    objNewDatabase = null;
                     lbl_info.Text = "";
                 }
             }
@@ -463,7 +462,6 @@ namespace HVSCScanner
                         i++;
                     }
                     myAccessConn.Close();
-                    objNewDatabase = null;
                     lbl_info.Text = "";
                 }
             }
@@ -634,11 +632,11 @@ namespace HVSCScanner
 
                     foreach (string line in strLines)
                     {
-                        if (line.ToString().Contains(";"))
+                        if (line.Contains(";"))
                         {
 
-                            string[] strValues = line.ToString().Split(new[] { ";" }, StringSplitOptions.None);
-                            if (strValues[9].ToString() != "")
+                            string[] strValues = line.Split(new[] { ";" }, StringSplitOptions.None);
+                            if (strValues[9] != "")
                             {
                                 dTable.Rows.Add(RemoveWhitespaces(strValues[0]), RemoveWhitespaces(strValues[1]),
                                 RemoveWhitespaces(strValues[2]), RemoveWhitespaces(strValues[3]), RemoveWhitespaces(strValues[4]), RemoveWhitespaces(strValues[5]), RemoveWhitespaces(strValues[6]), RemoveWhitespaces(strValues[7]), RemoveWhitespaces(strValues[8]), RemoveWhitespaces(strValues[9]), RemoveWhitespaces(strValues[10]));
@@ -816,7 +814,6 @@ namespace HVSCScanner
         private string FormatSecondsToString(int seconds)
         {
             TimeSpan duration = new TimeSpan(0, 0, 0, seconds, 0);
-            int h = (int)duration.TotalHours;
             return String.Format("{0:00}:{1:00}:{2:00}", duration.Hours, duration.Minutes, duration.Seconds);
         }
 
@@ -1179,7 +1176,6 @@ namespace HVSCScanner
 
 
                 ddl_composers.Sorted = true;
-                dataTable1 = null;
             }
             catch (Exception)
             {

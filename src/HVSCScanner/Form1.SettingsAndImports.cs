@@ -103,7 +103,6 @@ namespace HVSCScanner
                 {
                     // Keeps the first scener link up to its closing quote. This relative path is
                     // later appended to the host to fetch the profile.
-                    int ind = st.IndexOf("/csdb/scener/?id");
                     st = st.Substring(st.IndexOf("/csdb/scener/?id"));
                     st = st.Substring(0, st.IndexOf("\">"));
                     Application.DoEvents();
@@ -160,7 +159,6 @@ namespace HVSCScanner
                     
                     if (st.Contains("/csdb/scener/?id"))
                     {
-                        int ind = st.IndexOf("/csdb/scener/?id");
                         st = st.Substring(st.IndexOf("/csdb/scener/?id"));
                         st = st.Substring(0, st.IndexOf("\">"));
                         Application.DoEvents();
@@ -546,12 +544,10 @@ namespace HVSCScanner
         //VOLUME********************************************************************
         private void UpdateVolume(int intVal)
         {
-            int vol = intVal;
-
             // Puts the same level in the low word (left channel) and the high word (right channel)
             // that waveOutSetVolume expects. For example 0x8000 becomes 0x80008000. Only 0 to
             // 65535 maps cleanly, because higher bits would spill into the right-channel word.
-            uint vol2 = (uint)((vol & 0x0000ffff) | vol << 16);
+            uint vol2 = (uint)((intVal & 0x0000ffff) | intVal << 16);
 
             // The level is read back after setting it, so uintCurrVol holds what the device
             // accepted. ResetVolume restores that value after a fade.
@@ -726,7 +722,7 @@ namespace HVSCScanner
                 object y = cbo.Items[intPosit];
                 string strY = cbo.GetItemText(y);
                 string z = strY.Substring(old.Length);
-                cbo.Text = old.ToString() + z.ToString();
+                cbo.Text = old + z;
                 cbo.SelectionStart = old.Length;
                 cbo.SelectionLength = z.Length;
             }
@@ -946,7 +942,6 @@ namespace HVSCScanner
                 }
             }
 
-            arrList = null;
 
             DataTable dtbl = new DataTable();
             dtbl.Columns.Add("Filename", typeof(string));
@@ -1006,8 +1001,6 @@ namespace HVSCScanner
             //bind to gridview
             dataGridView1.DataSource = dtbl;
 
-            dtbl = null;
-            arrFinal = null;
             UpdateDatagridCurrentTune();                    
         }
         private void ImportSIDPLAYPlaylist(string strFilename)
@@ -1052,7 +1045,6 @@ namespace HVSCScanner
                 }
             }
 
-            arrList = null;
 
             DataTable dtbl = new DataTable();
             dtbl.Columns.Add("Filename", typeof(string));
@@ -1100,8 +1092,6 @@ namespace HVSCScanner
             //bind to gridview
             dataGridView1.DataSource = dtbl;
 
-            dtbl = null;
-            arrFinal = null;
             UpdateDatagridCurrentTune();
         }
         private void SCANSTILMETHOD()
@@ -1114,12 +1104,10 @@ namespace HVSCScanner
                 bolSearchViewActive = false;
             }
 
-            DataTable dt = new DataTable();
-
             // dt is the same table bound to the grid, so Merge changes it in place.
             objBACKUP = (DataTable)dataGridView1.DataSource;
 
-            dt = objBACKUP;
+            DataTable dt = objBACKUP;
 
             objSTIL = LoadSTILtoDatatable();
 

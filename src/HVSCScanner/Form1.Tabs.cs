@@ -436,8 +436,7 @@ namespace HVSCScanner
 
             try
             {
-                DataTable TableTMP = objBACKUP;
-                DataView dv = new DataView(TableTMP);
+                DataView dv = new DataView(objBACKUP);
                 // The filter always starts from objBACKUP rather than the current data source, so
                 // picking a second composer does not narrow the first pick. Single quotes are
                 // doubled for the RowFilter literal: "O'Neil" becomes "O''Neil". LIKE '%...%'
@@ -468,7 +467,7 @@ namespace HVSCScanner
                 // On Vista and 7 the slider value is divided by 100 into a 0.0–1.0 scalar, and the
                 // peak multiplier is value × 5; for example, 45 gives 0.45 and 225. While timer3
                 // runs, floatLastVol keeps its earlier value.
-                device.AudioEndpointVolume.MasterVolumeLevelScalar = ((float)trackBar1.Value / (float)100);
+                device.AudioEndpointVolume.MasterVolumeLevelScalar = trackBar1.Value / 100f;
                 intPeakMultiplier = trackBar1.Value * 5;
                 
                 if (!timer3.Enabled)
@@ -625,17 +624,17 @@ namespace HVSCScanner
                         // only when trackBar2 is visible.
                         if (trackBar2.Visible) strSubtune = " (Subtune #" + trackBar2.Value.ToString() + ") ";
 
-                        if (CurrentSidTune.releaseyear.ToString().Length > 2)
+                        if (CurrentSidTune.releaseyear.Length > 2)
                         {
                             strStatus = strStatus + strSubtune + " - RELEASED IN " + CurrentSidTune.releaseyear;
                         }
 
-                        if (CurrentSidTune.sidid.ToString().Trim().Length > 2)
+                        if (CurrentSidTune.sidid.Trim().Length > 2)
                         {
                             strStatus = strStatus + " - Driver signature : " + CurrentSidTune.sidid;
                         }
 
-                        if (CurrentSidTune.stil.ToString().Length > 2)
+                        if (CurrentSidTune.stil.Length > 2)
                         {
                             strStatus = strStatus + "   " + CurrentSidTune.stil;
                         }
@@ -1014,18 +1013,18 @@ namespace HVSCScanner
                     if (bolStopAction) break;
                     strGroupfolder = "This group folder contains INVALID sids";
                     strGroupFolderInfo = "NO INFO AVAILABLE";
-                    strCurrentFolder = dir1.ToString();
+                    strCurrentFolder = dir1;
 
                     foreach (string tunes in filesExt)
                     {
                         //files loopen
                         try
                         {
-                            foreach (string currsid in Directory.GetFiles(dir1.ToString(), tunes))
+                            foreach (string currsid in Directory.GetFiles(dir1, tunes))
                             {
                                 try
                                 {
-                                    filename = currsid.ToString();
+                                    filename = currsid;
                                     PLAYLENGTH = "1:00";
                                     
                                     // In first-level folders a file is read only when its full
@@ -1061,7 +1060,7 @@ namespace HVSCScanner
 
                     try
                     {
-                        subfolders2 = Directory.GetDirectories(dir1.ToString(), "*");
+                        subfolders2 = Directory.GetDirectories(dir1, "*");
 
 
                         foreach (string dir2 in subfolders2)
@@ -1069,14 +1068,14 @@ namespace HVSCScanner
                             foreach (string tunes in filesExt)
                             {
                                 //files loopen
-                                foreach (string currsid in Directory.GetFiles(dir2.ToString(), tunes))
+                                foreach (string currsid in Directory.GetFiles(dir2, tunes))
                                 {
                                     try
                                     {
 #pragma warning disable 168
                                         strMD5Hash = this.GetMd5Hash(MD5.Create(), File.ReadAllBytes(currsid));
 #pragma warning restore 168
-                                        filename = currsid.ToString();
+                                        filename = currsid;
                                         PLAYLENGTH = "1:00";
 
                                         ArrayList list = GetInfoFromSid(filename);
@@ -1107,7 +1106,7 @@ namespace HVSCScanner
                 Invoke((MethodInvoker)delegate {
                 // A copy, so later changes to objDBTable do not reach objBACKUP. The composer
                 // filter and the final grid binding read this copy.
-                objBACKUP = (DataTable)objDBTable.Copy();
+                objBACKUP = objDBTable.Copy();
                 panel_scanstatus.Visible = false;
 
                 _s.Name = "Are you sure you want to delete all tunes from the DB?";
@@ -1147,7 +1146,7 @@ namespace HVSCScanner
                     {
                         try
                         {
-                            filename = currentstilfile.ToString();
+                            filename = currentstilfile;
                             ImportStil(strFolder, filename);
                             Application.DoEvents();
                         }
@@ -1361,7 +1360,7 @@ namespace HVSCScanner
         public ArrayList GetInfoFromSid(string strFile)
         {
             ArrayList objReturn = new ArrayList();
-            FileStream objFileStream; ;
+            FileStream objFileStream;
             byte[] FileDump;
 
             try
@@ -1408,7 +1407,6 @@ namespace HVSCScanner
         /// </summary>
         private string StringToHex(string Hexstring)
         {
-            string myResults = string.Empty;
             StringBuilder sb = new StringBuilder();
 
             for (int i = 0; i < Hexstring.Length; i++)

@@ -755,8 +755,7 @@ namespace HVSCScanner
             // Rebinding objBACKUP first means the filter is always built against the full table,
             // never narrowed from a previous filter or search.
             dataGridView1.DataSource = objBACKUP;
-            DataTable dt1 = (DataTable)dataGridView1.DataSource;
-            DataView dv = new DataView(dt1);
+            DataView dv = new DataView(objBACKUP);
             dv.RowFilter = strFilter;
             dataGridView1.DataSource = dv;
             bolSearchViewActive = true;
@@ -769,8 +768,6 @@ namespace HVSCScanner
             DataView dv = new DataView(dt1);
             dv.RowFilter = dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like '%" + EscapeRowFilterValue(dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString(), true) + "%'";
             MessageBox.Show("Found " + dv.Count + " Items like " + dataGridView1.Columns[dataGridView1.CurrentCell.ColumnIndex].HeaderText + " like " + dataGridView1.Rows[dataGridView1.CurrentRow.Index].Cells[dataGridView1.CurrentCell.ColumnIndex].Value.ToString());
-            dt1 = null;
-            dv = null;
         }
 
         private void Sid2Wav_Click(object sender, EventArgs e)
@@ -899,12 +896,11 @@ namespace HVSCScanner
                 // Preselects the third column. The grid needs at least three columns, or setting
                 // SelectedIndex throws.
                 f.ddl_fields.SelectedIndex = 2;
-                f.Location = (this.PointToScreen(new Point(wp.X, wp.Y)));
+                f.Location = this.PointToScreen(wp);
                 if (f.ShowDialog() == DialogResult.OK)
                 {
                     dataGridView1.DataSource = objBACKUP;
-                    DataTable dt1 = (DataTable)dataGridView1.DataSource;
-                    DataView dv = new DataView(dt1);
+                    DataView dv = new DataView(objBACKUP);
                     // Wildcards are left unescaped here, so a * or % typed into the search box
                     // acts as a LIKE wildcard. Quotes are still doubled.
                     dv.RowFilter = f.ddl_fields.Text + " like '%" + EscapeRowFilterValue(f.searchthis, false) + "%'";
